@@ -38,9 +38,7 @@ namespace allLibs
                 // A non-success HTTP status throws WebException, so the caller receives the
                 // exception text instead of the reply body.
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
-                string text = null;
-                using (StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.UTF8)) text = streamReader.ReadToEnd();
-                return text;
+                using (StreamReader streamReader = new StreamReader(httpWebResponse.GetResponseStream(), Encoding.UTF8)) return streamReader.ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -72,7 +70,7 @@ namespace allLibs
                 restClient.Authenticator = new HttpBasicAuthenticator(kullaniciAdi, sifre);
                 IRestResponse<string> restResponseStr = restClient.Execute<string>(restRequest);
                 // Transport failures do not throw here; Content is then empty or null.
-                return (string)restResponseStr.Content;
+                return restResponseStr.Content;
             }
             catch (Exception ex)
             {
