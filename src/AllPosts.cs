@@ -33,8 +33,8 @@ namespace allLibs
                 // Re-serializes the parsed document, so malformed input fails here before any
                 // request body is written.
                 xmlDocument.Save(memoryStream);
-                byte[] reqStream = memoryStream.ToArray();
-                using (Stream stream = httpWebRequest.GetRequestStream()) stream.Write(reqStream, 0, reqStream.Length);
+                byte[] requestBytes = memoryStream.ToArray();
+                using (Stream stream = httpWebRequest.GetRequestStream()) stream.Write(requestBytes, 0, requestBytes.Length);
                 // A non-success HTTP status throws WebException, so the caller receives the
                 // exception text instead of the reply body.
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
