@@ -1,5 +1,4 @@
 using System.Threading;
-using allLibs;
 
 namespace allLibs
 {
